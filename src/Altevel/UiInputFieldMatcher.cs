@@ -1,0 +1,42 @@
+using System;
+using UnityEngine.UI;
+
+namespace Altevel
+{
+    /// <summary>
+    /// Binds an InputField to the setting named by SettingKey. The text is stored as a string, and
+    /// stored values are shown through Convert.ToString.
+    /// </summary>
+    public class UiInputFieldMatcher : UiSettingsMatcher
+    {
+        private InputField uiInputField;
+
+        public InputField UiInputField
+        {
+            get
+            {
+                return this.GetComponent(ref uiInputField);
+            }
+        }
+
+        /// <summary>
+        /// Pushes the typed text into UserSettings and to every other matcher bound to the same
+        /// key.
+        /// </summary>
+        public override void UpdateFromUiValue()
+        {
+            var value = UiInputField.text;
+            SetValue(value);
+        }
+
+        public override void UpdateUiFromValue()
+        {
+            UpdateUiFromValue(GetValue<string>());
+        }
+        
+        public override void UpdateUiFromValue<T>(T value)
+        {
+            UiInputField.text = Convert.ToString(value);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class AnaliticsSessionWriter : MonoBehaviour 
+{
+    public string EventMessage;
+
+	void Start () 
+    {
+	}	
+}
