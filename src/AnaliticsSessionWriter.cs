@@ -6,5 +6,6 @@ public class AnaliticsSessionWriter : MonoBehaviour
 
 	void Start () 
     {
+        AppMetrica.Instance.ReportEvent(EventMessage);
 	}	
 }

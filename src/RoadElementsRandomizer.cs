@@ -27,8 +27,8 @@ public class RoadElementsRandomizer : EnvironmentRandomizer
     /// </summary>
     protected override void OnObjectPlacing(GameObject obj)
     {
-        // The int Random.Range excludes Lines.Max, so the top lane is never picked here.
-        this.Line = Random.Range(Singleton.Singleton<RoadManager>.Instance.Lines.Min, Singleton.Singleton<RoadManager>.Instance.Lines.Max);
+        // The int Random.Range excludes its max, so the +1 lets the top lane be picked too.
+        this.Line = Random.Range(Singleton.Singleton<RoadManager>.Instance.Lines.Min, Singleton.Singleton<RoadManager>.Instance.Lines.Max + 1);
         var p = obj.transform.localPosition;
         // Only y is snapped to the lane. x keeps the random horizontal offset.
         p.y = Singleton.Singleton<RoadManager>.Instance.GetLineY(this.Line);

@@ -23,11 +23,11 @@ namespace Altevel
         /// </summary>
         public List<EnvironmentRandomizer> Randomizers
         {
-            // The list is filled lazily from children, including inactive ones, so disabled
-            // randomizers are still regenerated.
+            // The list is filled lazily from children, including inactive ones, while it is empty,
+            // so disabled randomizers are still regenerated.
             get
             {
-                if (this.randomizers == null)
+                if (this.randomizers.Count == 0)
                 {
                     this.GetComponentsInChildren(true, this.randomizers);
                 }

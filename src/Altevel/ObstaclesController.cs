@@ -60,7 +60,7 @@ namespace Altevel
         }
         private ObstacleComponent GetRandomObstacle()
         {
-            int id = Random.Range(0, MaxID);
+            int id = Random.Range(0, MaxID + 1);
             var result = OriginalObstacles[id];
             return result;
         }
@@ -126,12 +126,12 @@ namespace Altevel
         public void CreateObstacle()
         {
             var rm = RoadManager.Instance;
-            var line = Random.Range(rm.Lines.Min, rm.Lines.Max);
+            var line = Random.Range(rm.Lines.Min, rm.Lines.Max + 1);
             CreateObstacle(line);
         }
         public void CreateObstacle(int line)
         {
-            int id = Random.Range(0, MaxID);
+            int id = Random.Range(0, MaxID + 1);
             CreateObstacle(line, GetSpawnX, id);
         }
         public void CreateObstacle(int line, float positionX, int id)

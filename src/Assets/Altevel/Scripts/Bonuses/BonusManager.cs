@@ -73,7 +73,7 @@ namespace Assets.Altevel.Scripts.Bonuses
             var item = ObjectPool.GetComponent(this.BonusRocket);
 
             // Get line
-            int line = Random.Range(Singleton.Singleton<RoadManager>.Instance.Lines.Min, Singleton.Singleton<RoadManager>.Instance.Lines.Max);
+            int line = Random.Range(Singleton.Singleton<RoadManager>.Instance.Lines.Min, Singleton.Singleton<RoadManager>.Instance.Lines.Max + 1);
 
             // Set position
             item.transform.ResetTransforms();
