@@ -104,8 +104,9 @@ namespace Singleton
         protected virtual void OnDestroy()
         {
             // Clearing the static lets the next Instance access find or create a fresh object
-            // after this one is gone.
-            instance = null;
+            // after this one is gone; a destroyed duplicate leaves the kept instance in place.
+            if (instance == this)
+                instance = null;
         }
     }
 

@@ -15,6 +15,11 @@ namespace AdToApp
         public static readonly HashSet<string> Started = new HashSet<string>();
 
         /// <summary>
+        /// The ads shown, by content type.
+        /// </summary>
+        public static readonly List<string> Shown = new List<string>();
+
+        /// <summary>
         /// The banners shown and not removed.
         /// </summary>
         public static readonly List<string> Banners = new List<string>();
@@ -33,6 +38,8 @@ namespace AdToApp
         public static bool showInterstitial(string contentType)
         {
             bool ready = hasInterstitial(contentType);
+            if (ready)
+                Shown.Add(contentType);
             Console.WriteLine("[AdToApp] " + contentType + (ready ? " interstitial shown" : " interstitial not ready"));
             return ready;
         }
@@ -44,6 +51,8 @@ namespace AdToApp
 
         public static void showRewarded()
         {
+            if (hasRewarded())
+                Shown.Add("Rewarded");
             Console.WriteLine("[AdToApp] " + (hasRewarded() ? "rewarded shown" : "rewarded not ready"));
         }
 

@@ -42,11 +42,13 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        private readonly List<Tuple<string, float, string>> events = new List<Tuple<string, float, string>>();
+
+        [SerializeField]
+        private List<AnimationEvent> events = new List<AnimationEvent>();
 
         public void AddEvent(string boolParameter, float delay, string message)
         {
-            this.events.Add(Tuple.Create(boolParameter, delay, message));
+            this.events.Add(new AnimationEvent { parameter = boolParameter, delay = delay, message = message });
         }
 
         public void SetBool(string name, bool value)
@@ -54,9 +56,17 @@ namespace UnityEngine
             this.parameters[name] = value;
             foreach (var e in this.events)
             {
-                if (value && e.Item1 == name)
-                    Engine.Schedule(this.gameObject, null, e.Item3, e.Item2);
+                if (value && e.parameter == name)
+                    Engine.Schedule(this.gameObject, null, e.message, e.delay);
             }
+        }
+
+        [Serializable]
+        private class AnimationEvent
+        {
+            public string parameter;
+            public float delay;
+            public string message;
         }
 
         public bool GetBool(string name) => this.parameters.TryGetValue(name, out var v) && (bool)v;
