@@ -174,7 +174,7 @@ public static class Scenes
         rocket.layer = LayerMask.NameToLayer(Globals.RocketLayer);
         rocket.AddComponent<SpriteRenderer>();
         rocket.AddComponent<Animator>().AddEvent("IsBoom", 0.3f, "DisableRocket");
-        Trigger(rocket, 1, 0.5f);
+        Trigger(rocket, 3, 0.5f);
         rocket.AddComponent<Rocket>();
         SetField(effects, "smoke", smoke);
         SetField(effects, "rocket", rocket);
