@@ -56,6 +56,7 @@ public static class Scenes
         Bind<UiToggleMatcher>(sound, "IsSoundOn");
         var vibration = AddToggle<TextToggle>("VibrationOff", window);
         vibration.Text = AddText("VibrationLabel", vibration.transform, "Vibration off");
+        vibration.isOn = false;
         vibration.ColorTansition = TextColorTansition.All;
         vibration.NormalColor = Color.white;
         vibration.ActiveColor = Color.green;
