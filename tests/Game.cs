@@ -47,6 +47,17 @@ public static class Game
         return player;
     }
 
+    /// <summary>
+    /// No more random obstacles or bonuses, and none left on the road.
+    /// </summary>
+    public static void StopTraffic()
+    {
+        Altevel.ObstaclesController.Instance.StopAllCoroutines();
+        Assets.Altevel.Scripts.Bonuses.BonusManager.Instance.Probability = 0;
+        foreach (var obstacle in UnityEngine.Object.FindObjectsOfType<Altevel.ObstacleComponent>())
+            obstacle.ReturnToPool();
+    }
+
     public static void Run(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds / Frame); i++)

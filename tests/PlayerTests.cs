@@ -17,14 +17,6 @@ public class PlayerTests
         return (ObstacleDynamicComponent)oc.OnSceneObstacles[line].Last();
     }
 
-    private static void StopTraffic()
-    {
-        ObstaclesController.Instance.StopAllCoroutines();
-        BonusManager.Instance.Probability = 0;
-        foreach (var obstacle in Object.FindObjectsOfType<ObstacleComponent>())
-            obstacle.ReturnToPool();
-    }
-
     [Fact]
     public void SwipesAndControlsChangeLanesAndTheControlsVisibilityIsSaved()
     {
@@ -77,7 +69,7 @@ public class PlayerTests
     public void ARocketBonusIsPickedUpAndARocketRemovesTheCarItHits()
     {
         Game.Start(Altevel.SceneManager.PLAY_SCENE_ID);
-        StopTraffic();
+        Game.StopTraffic();
         var player = Object.FindObjectOfType<PlayerComponent>();
         BonusManager.Instance.Spawn();
         var bonus = Object.FindObjectsOfType<RocketBonus>().Single();
@@ -120,7 +112,7 @@ public class PlayerTests
     public void ACrashStopsTheRunSavesTheBestAndShowsTheGameOver()
     {
         Game.Start(Altevel.SceneManager.PLAY_SCENE_ID);
-        StopTraffic();
+        Game.StopTraffic();
         var player = Object.FindObjectOfType<PlayerComponent>();
         var nearMiss = player.GetComponentsInChildren<AudioSource>().Single();
         CarAt(player.Line + 1, 0);

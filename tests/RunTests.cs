@@ -91,7 +91,13 @@ public class RunTests
     {
         Game.StartSafeRun();
         var oc = ObstaclesController.Instance;
-        Game.Run(6);
+        var kinds = new System.Collections.Generic.HashSet<string>();
+        Assert.True(Game.RunUntil(() =>
+        {
+            kinds.UnionWith(Object.FindObjectsOfType<ObstacleComponent>().Select(o => o.name));
+            return kinds.Count == 2;
+        }, 20),
+            "the spawner picks every template");
 
         var live = Object.FindObjectsOfType<ObstacleComponent>();
         Assert.NotEmpty(live);
@@ -105,8 +111,8 @@ public class RunTests
     public void CarsSlowBehindSlowerOnesCrashIntoWrecksAndLeavePastTheDestroyLine()
     {
         Game.StartSafeRun();
+        Game.StopTraffic();
         var oc = ObstaclesController.Instance;
-        oc.StopAllCoroutines();
         oc.CreateObstacle(2, 10, CarTemplate);
         var front = (ObstacleDynamicComponent)oc.OnSceneObstacles[2].Single();
         oc.CreateObstacle(2, 0, CarTemplate);
@@ -141,8 +147,8 @@ public class RunTests
     public void RandomPicksReachTheTopLaneAndTheLastTemplate()
     {
         Game.StartSafeRun();
+        Game.StopTraffic();
         var oc = ObstaclesController.Instance;
-        oc.StopAllCoroutines();
         for (int i = 0; i < 40; i++)
         {
             oc.CreateObstacle();
