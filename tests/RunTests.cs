@@ -121,6 +121,7 @@ public class RunTests
         rear.Speed = 8;
 
         Assert.True(Game.RunUntil(() => rear.Speed == 3, 5), "the rear car takes the speed of the slower one ahead");
+        Assert.True(front.transform.position.x - rear.transform.position.x > 2, "before the two touch");
         Assert.False(rear.IsDestroyed);
 
         front.Explode(rear.ObstacleCollider);
