@@ -84,7 +84,7 @@ public static class Program
         if (Engine.HasQuit)
             return "the game has quit";
         var lines = new System.Collections.Generic.List<string> { "scene " + Application.loadedLevelName };
-        var widgets = UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.GetComponent<InputField>() == null).Select(t => t.name + "=" + t.text)
+        var widgets = UnityEngine.Object.FindObjectsOfType<Text>().Select(t => t.name + "=" + t.text)
             .Concat(UnityEngine.Object.FindObjectsOfType<Toggle>().Select(t => t.name + "=" + (t.isOn ? "on" : "off")))
             .Concat(UnityEngine.Object.FindObjectsOfType<InputField>().Select(f => f.name + "=\"" + f.text + "\""))
             .Concat(UnityEngine.Object.FindObjectsOfType<Image>().Where(i => i.type == Image.Type.Filled).Select(i => i.name + "=" + i.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)));

@@ -202,7 +202,7 @@ namespace UnityEngine
         /// </summary>
         private static void Load(int index)
         {
-            foreach (var go in Roots.Where(go => !go.persistent).ToList())
+            foreach (var go in Roots.Where(go => !go.persistent && !go.isAsset).ToList())
                 DestroyNow(go);
             Application.loadedLevel = index;
             deferred++;

@@ -31,8 +31,6 @@ namespace UnityEngine
 
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 
-        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
@@ -104,8 +102,6 @@ namespace UnityEngine
 
         public static Color green => new Color(0, 1, 0);
 
-        public static Color blue => new Color(0, 0, 1);
-
         public static Color yellow => new Color(1, 0.92f, 0.016f);
 
         public static Color gray => new Color(0.5f, 0.5f, 0.5f);
@@ -116,8 +112,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Min(float a, float b) => a < b ? a : b;
-
-        public static float Max(float a, float b) => a > b ? a : b;
 
         public static float Abs(float f) => Math.Abs(f);
 

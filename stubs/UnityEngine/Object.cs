@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         None = 0,
         HideInHierarchy = 1,
-        HideInInspector = 2,
     }
 
     public class Object
@@ -259,7 +258,7 @@ namespace UnityEngine
     /// <summary>
     /// Position and scale only: the game's scripts use no rotation.
     /// </summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -336,11 +335,6 @@ namespace UnityEngine
                 this.localScale = newParent == null ? scale : Divide(scale, newParent.lossyScale);
             }
             Engine.ActiveChanged(this.gameObject, was);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return this.children.ToList().GetEnumerator();
         }
 
         private static Vector3 Divide(Vector3 a, Vector3 b)

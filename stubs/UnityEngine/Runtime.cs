@@ -57,8 +57,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-
         public Vector2 position { get; set; }
 
         public TouchPhase phase { get; set; }
@@ -66,13 +64,11 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         Space = 32,
         UpArrow = 273,
         DownArrow = 274,
         RightArrow = 275,
-        LeftArrow = 276,
     }
 
     public static class Input
@@ -80,6 +76,8 @@ namespace UnityEngine
         private static Touch[] touchList = new Touch[0];
         private static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
+        private static readonly HashSet<int> buttonsDown = new HashSet<int>();
+        private static readonly HashSet<int> buttonsUp = new HashSet<int>();
 
         public static Touch[] touches
         {
@@ -110,12 +108,12 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button)
         {
-            return false;
+            return buttonsDown.Contains(button);
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return false;
+            return buttonsUp.Contains(button);
         }
 
         /// <summary>
@@ -131,11 +129,19 @@ namespace UnityEngine
             (down ? keysDown : keysUp).Add(key);
         }
 
+        public static void SetMouseButton(int button, bool down, Vector3 position)
+        {
+            (down ? buttonsDown : buttonsUp).Add(button);
+            mousePosition = position;
+        }
+
         internal static void EndFrame()
         {
             touchList = new Touch[0];
             keysDown.Clear();
             keysUp.Clear();
+            buttonsDown.Clear();
+            buttonsUp.Clear();
         }
     }
 
@@ -362,7 +368,7 @@ namespace UnityEngine.SceneManagement
         /// </summary>
         public GameObject[] GetRootGameObjects()
         {
-            return Engine.Roots.Where(go => !go.persistent).ToArray();
+            return Engine.Roots.Where(go => !go.persistent && !go.isAsset).ToArray();
         }
     }
 
