@@ -16,6 +16,11 @@ public class PrefabProbe : Singleton<PrefabProbe>
 {
 }
 
+[SingletonPrefab("NoSuchPrefab")]
+public class MissingProbe : Singleton<MissingProbe>
+{
+}
+
 /// <summary>
 /// Jobs 14 and 15: singletons and the helpers.
 /// </summary>
@@ -53,6 +58,24 @@ public class HelperTests
         Assert.Equal("PrefabProbe", PrefabProbe.Instance.name);
         Assert.True(PrefabProbe.Instance.IsDontDestroyable);
         Assert.Empty(prefab.GetComponents<PrefabProbe>());
+        var kept = PrefabProbe.Instance;
+        Application.LoadLevel(SceneManager.MENU_SCENE_ID);
+        Engine.Step(Game.Frame);
+        Assert.True(kept != null);
+        Assert.Same(kept, PrefabProbe.Instance);
+
+        var stdout = Console.Out;
+        var log = new System.IO.StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            Assert.Null(MissingProbe.Instance);
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+        }
+        Assert.Contains("Could not find Prefab 'NoSuchPrefab'", log.ToString());
     }
 
     [Fact]

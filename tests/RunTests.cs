@@ -62,6 +62,13 @@ public class RunTests
         Game.Run(1.1f);
         Assert.Equal(3, oc.ObstaclesPerCycle.Value);
         Assert.InRange(oc.CreationPeriod.Value, oc.CreationPeriod.Max - 0.03f, oc.CreationPeriod.Max);
+
+        player.TravelDistance = 3000;
+        Game.Run(1.1f);
+        float period = oc.CreationPeriod.Value;
+        Game.Run(1.1f);
+        Assert.Equal(oc.ObstaclesPerCycle.Max, oc.ObstaclesPerCycle.Value);
+        Assert.True(oc.CreationPeriod.Value < period, "past the count's limit the period goes on shortening");
     }
 
     [Fact]

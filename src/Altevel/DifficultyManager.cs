@@ -111,7 +111,9 @@ namespace Altevel
                 }
 
                 // Вычислить количество спавнящихся за один раз объектов
-                int cnt = (int)(this.player.TravelDistance / this.ObstaclesSpawnIncreaseDistance) + 1;
+                // The count stops at the limit of ObstaclesPerCycle, so past it the period goes
+                // on shortening.
+                int cnt = System.Math.Min((int)(this.player.TravelDistance / this.ObstaclesSpawnIncreaseDistance) + 1, oc.ObstaclesPerCycle.Max);
 
                 // Обновить количество спавнящихся объектов и период
                 if (cnt != oc.ObstaclesPerCycle.Value)

@@ -54,7 +54,8 @@ namespace Singleton
                         return null;
                     }
 
-                    var go = GameObject.Instantiate(Resources.Load<GameObject>(prefabName));
+                    var prefab = Resources.Load<GameObject>(prefabName);
+                    var go = prefab != null ? GameObject.Instantiate(prefab) : null;
                     if (go == null)
                     {
                         Logger.LogErrorFormat("Could not find Prefab '{0}' int Resources for loading Singleton type of '{1}'.", prefabName, type);
@@ -74,9 +75,11 @@ namespace Singleton
                             instance = go.AddComponent<T>();
                             // The attribute's IsDontDestroyable is applied only to a component
                             // added here. A component already in the prefab keeps its serialized
-                            // value.
+                            // value. Awake ran before the flag was set, so it is acted on here.
                             var singletonComponent = instance.gameObject.GetComponent<Singleton<T>>();
                             singletonComponent.IsDontDestroyable = dontDestoyable;
+                            if (dontDestoyable)
+                                DontDestroyOnLoad(go);
                         }
                     }
                 }
