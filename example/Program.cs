@@ -1,6 +1,6 @@
 // The example: the host's part on the engine stand-in. It loads the menu scene, runs frames at
 // Application.targetFrameRate, plays the commands read from standard input and prints what the
-// screen shows after each.
+// screen shows after each. The end of input quits the game, as a player closing it does.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -28,6 +28,8 @@ public static class Program
             Console.WriteLine("> " + line.Trim());
             Console.WriteLine(Play(line.Trim()));
         }
+        if (!Engine.HasQuit)
+            Application.Quit();
     }
 
     /// <summary>
@@ -57,18 +59,18 @@ public static class Program
                     Engine.Click(target);
                     Frames(1);
                 }
-                else if (words[0] == "type" && words.Length == 3)
+                else if (words[0] == "type" && words.Length >= 2)
                 {
                     var field = UnityEngine.Object.FindObjectsOfType<InputField>().FirstOrDefault(s => s.name == words[1]);
                     if (field == null)
                         return "no " + words[1] + " on the screen";
-                    field.text = words[2];
-                    field.onEndEdit.Invoke(words[2]);
+                    field.text = words.Length == 3 ? words[2] : string.Empty;
+                    field.onEndEdit.Invoke(field.text);
                     Frames(1);
                 }
                 else
                 {
-                    return "commands: wait SECONDS, swipe up|down|left|right, key space|escape, click NAME, type NAME TEXT";
+                    return "commands: wait SECONDS, swipe up|down|left|right, key space|escape, click NAME, type NAME [TEXT]";
                 }
                 break;
         }

@@ -205,7 +205,9 @@ public static class Scenes
         gui.ControlAC = controls.AddComponent<Animator>();
         AddButton<Button>("Up", controls.transform, pc.MoveUp);
         AddButton<Button>("Down", controls.transform, pc.MoveDown);
-        AddToggle<Toggle>("ShowControls", controls.transform).onValueChanged.AddListener(gui.SetVisibleState);
+        var showControls = AddToggle<Toggle>("ShowControls", controls.transform);
+        showControls.onValueChanged.AddListener(gui.SetVisibleState);
+        Bind<UiToggleMatcher>(showControls, "IsControlVisible");
         var pause = AddToggle<Toggle>("Pause", canvas);
         pause.isOn = false;
         pause.onValueChanged.AddListener(paused => PlayManager.Instance.IsPaused = paused);

@@ -18,6 +18,7 @@ public class AdTests
         Assert.Empty(AdToAppBinding.Shown);
 
         Game.Click("Play");
+        Engine.Step(Game.Frame);
         Assert.Empty(AdToAppBinding.Banners);
         Assert.Equal(new[] { "Interstitial" }, AdToAppBinding.Shown);
 

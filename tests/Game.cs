@@ -33,7 +33,6 @@ public static class Game
         Scenes.Setup();
         Application.LoadLevel(scene);
         Engine.Step(Frame);
-        Engine.Step(Frame);
     }
 
     /// <summary>

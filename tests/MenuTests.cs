@@ -33,6 +33,8 @@ public class MenuTests
         Assert.Equal("Alice", Game.Find<InputField>("NameInput").text);
         Assert.Equal("Alice", Game.Find<Text>("PlayerName").text);
         Assert.True(AudioListener.pause);
+        Program.Play("type NameInput");
+        Assert.Equal("Player", UserSettings.Instance.UserName);
     }
 
     [Fact]
@@ -71,6 +73,7 @@ public class MenuTests
     {
         Game.Start(SceneManager.MENU_SCENE_ID);
         Game.Click("Play");
+        Engine.Step(Game.Frame);
         Assert.Equal(SceneManager.LOAD_SCENE_ID, Application.loadedLevel);
         Game.Run(0.3f);
         Assert.InRange(Game.Find<Image>("LoadingBar").fillAmount, 0.1f, 0.75f);
@@ -107,6 +110,7 @@ public class MenuTests
         Program.Play("key escape");
         Game.Click("Yes");
         Assert.True(Engine.HasQuit);
+        Assert.Empty(AdToApp.AdToAppBinding.Banners);
     }
 
     [Fact]

@@ -36,6 +36,7 @@ public class PlayerTests
         Assert.False(Game.Find<Animator>("Controllers").GetBool("IsVisible"));
         Game.Start(Altevel.SceneManager.PLAY_SCENE_ID, PlayerPrefs.FilePath);
         Assert.False(Game.Find<Animator>("Controllers").GetBool("IsVisible"));
+        Assert.False(Game.Find<Toggle>("ShowControls").isOn);
     }
 
     [Fact]

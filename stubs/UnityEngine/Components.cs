@@ -95,12 +95,9 @@ namespace UnityEngine
 
     public class Material
     {
-        private readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
         private readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 
-        public Vector2 GetTextureScale(string name) => this.scales.TryGetValue(name, out var v) ? v : new Vector2(1, 1);
-
-        public void SetTextureScale(string name, Vector2 value) => this.scales[name] = value;
+        public Vector2 GetTextureScale(string name) => new Vector2(1, 1);
 
         public Vector2 GetTextureOffset(string name) => this.offsets.TryGetValue(name, out var v) ? v : new Vector2(0, 0);
 

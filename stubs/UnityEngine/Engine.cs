@@ -109,12 +109,20 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: pending Starts, Update, coroutines and Invokes, LateUpdate, triggers, delayed
-        /// destroys and a pending scene load, then the frame's input is cleared.
+        /// One frame: a scene load asked for in the last one, pending Starts, Update, coroutines
+        /// and Invokes, LateUpdate, triggers and delayed destroys, then the frame's input is
+        /// cleared. A loaded scene is thus started and updated before the host sees it.
         /// </summary>
         public static void Step(float deltaTime)
         {
             Time.Advance(deltaTime);
+
+            if (pendingLoad >= 0)
+            {
+                int index = pendingLoad;
+                pendingLoad = -1;
+                Load(index);
+            }
 
             foreach (var b in Behaviours())
             {
@@ -170,13 +178,6 @@ namespace UnityEngine
                 }
             }
 
-            if (pendingLoad >= 0)
-            {
-                int index = pendingLoad;
-                pendingLoad = -1;
-                Load(index);
-            }
-
             Input.EndFrame();
         }
 
@@ -216,6 +217,16 @@ namespace UnityEngine
             }
             foreach (var go in Roots.ToList())
                 Activate(go);
+        }
+
+        /// <summary>
+        /// What quitting sends to the live objects: OnDisable, then OnDestroy.
+        /// </summary>
+        internal static void Quit()
+        {
+            foreach (var go in Roots.ToList())
+                DestroyNow(go);
+            HasQuit = true;
         }
 
         /// <summary>

@@ -76,20 +76,13 @@ namespace UnityEngine
         private static Touch[] touchList = new Touch[0];
         private static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
-        private static readonly HashSet<int> buttonsDown = new HashSet<int>();
-        private static readonly HashSet<int> buttonsUp = new HashSet<int>();
 
         public static Touch[] touches
         {
             get { return touchList.ToArray(); }
         }
 
-        public static int touchCount
-        {
-            get { return touchList.Length; }
-        }
-
-        public static Vector3 mousePosition { get; private set; }
+        public static Vector3 mousePosition { get; }
 
         public static Touch GetTouch(int index)
         {
@@ -106,14 +99,17 @@ namespace UnityEngine
             return keysUp.Contains(key);
         }
 
+        /// <summary>
+        /// The host has no mouse: its pointer is a touch.
+        /// </summary>
         public static bool GetMouseButtonDown(int button)
         {
-            return buttonsDown.Contains(button);
+            return false;
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return buttonsUp.Contains(button);
+            return false;
         }
 
         /// <summary>
@@ -129,19 +125,11 @@ namespace UnityEngine
             (down ? keysDown : keysUp).Add(key);
         }
 
-        public static void SetMouseButton(int button, bool down, Vector3 position)
-        {
-            (down ? buttonsDown : buttonsUp).Add(button);
-            mousePosition = position;
-        }
-
         internal static void EndFrame()
         {
             touchList = new Touch[0];
             keysDown.Clear();
             keysUp.Clear();
-            buttonsDown.Clear();
-            buttonsUp.Clear();
         }
     }
 
@@ -164,7 +152,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Loads at the end of the frame.
+        /// Loads at the start of the next frame.
         /// </summary>
         public static void LoadLevel(int index)
         {
@@ -179,10 +167,13 @@ namespace UnityEngine
             return Engine.RequestLoadAsync(levelName);
         }
 
+        /// <summary>
+        /// Sends OnDisable and OnDestroy to the live objects, then saves the preferences.
+        /// </summary>
         public static void Quit()
         {
+            Engine.Quit();
             PlayerPrefs.Save();
-            Engine.HasQuit = true;
         }
     }
 

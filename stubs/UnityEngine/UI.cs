@@ -18,8 +18,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => this.listeners.Add(call);
 
-        public void RemoveListener(UnityAction call) => this.listeners.Remove(call);
-
         public void Invoke()
         {
             foreach (var call in this.listeners.ToList())
@@ -32,8 +30,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => this.listeners.Add(call);
-
-        public void RemoveListener(UnityAction<T0> call) => this.listeners.Remove(call);
 
         public void Invoke(T0 arg0)
         {
