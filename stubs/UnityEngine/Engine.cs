@@ -47,12 +47,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Destroys every object, with its messages, and clears time, input, scenes and layers.
+        /// Destroys every object with its messages, as quitting does, and clears time, input,
+        /// scenes and layers.
         /// </summary>
         public static void Reset()
         {
-            foreach (var go in Roots.ToList())
-                DestroyNow(go);
+            Quit();
             objects.Clear();
             coroutines.Clear();
             invocations.Clear();
