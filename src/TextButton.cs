@@ -47,8 +47,8 @@ public class TextButton : Button
     public override void OnPointerExit(PointerEventData eventData)
     {
         base.OnPointerExit(eventData);
-        // Exit restores NormalColor without checking interactability.
-        if (Text != null) Text.color = NormalColor;
+        // Exit restores NormalColor, or DisabledColor while not interactable.
+        OnInteractableChanged();
     }
 
     public override void OnPointerDown(PointerEventData eventData)

@@ -18,9 +18,9 @@ public class TextToggle : Toggle
     protected override void Awake()
     {
         base.Awake();
-        // isInteractable is still false here, so this call returns without painting; Update
-        // applies the first real colour.
-        ChangeColor(isOn);
+        // isInteractable is still false here, so this paints DisabledColor; Update applies the
+        // on/off colour once the toggle is interactable.
+        OnInteractableChanged();
         onValueChanged.AddListener(ChangeColor);
     }
     private void OnInteractableChanged()

@@ -168,7 +168,7 @@ public class UserSettings : Singleton<UserSettings>
             case USER_NAME_KEY: return UserName;
             case MAX_DISTANCE_KEY: return MaxDistance;
             case IS_CONTROL_KEY: return IsControlVisible;
-            default: throw new ArgumentException("key notFound: {0}", key);
+            default: throw new ArgumentException(string.Format("key notFound: {0}", key));
         }
     }
 
@@ -186,7 +186,7 @@ public class UserSettings : Singleton<UserSettings>
             case USER_NAME_KEY: UserName = Convert.ToString(value, CultureInfo.InvariantCulture); break;
             case MAX_DISTANCE_KEY: MaxDistance = (float) Convert.ToDouble(value); break;
             case IS_CONTROL_KEY: IsControlVisible = Convert.ToBoolean(value); break;
-            default: throw new ArgumentException("key notFound: {0}", key);
+            default: throw new ArgumentException(string.Format("key notFound: {0}", key));
         }
     }
 }

@@ -155,6 +155,16 @@ public class MenuTests
         play.OnPointerEnter(null);
         Assert.Equal(play.DisabledColor, play.Text.color);
 
+        var holder = new GameObject("Locked");
+        holder.SetActive(false);
+        var locked = holder.AddComponent<TextToggle>();
+        locked.Text = holder.AddComponent<Text>();
+        locked.DisabledColor = Color.red;
+        locked.interactable = false;
+        holder.SetActive(true);
+        Engine.Step(Game.Frame);
+        Assert.Equal(Color.red, locked.Text.color);
+
         Game.Click("Settings");
         var vibration = Game.Find<TextToggle>("VibrationOff");
         Assert.Equal(vibration.NormalColor, vibration.Text.color);

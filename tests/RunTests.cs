@@ -126,6 +126,9 @@ public class RunTests
         var rear = (ObstacleDynamicComponent)oc.OnSceneObstacles[2].Last();
         front.Speed = 3;
         rear.Speed = 8;
+        int created = 0, removed = 0;
+        front.Created += o => created++;
+        front.Removed += o => removed++;
 
         Assert.True(Game.RunUntil(() => rear.Speed == 3, 5), "the rear car takes the speed of the slower one ahead");
         Assert.True(front.transform.position.x - rear.transform.position.x > 2, "before the two touch");
@@ -134,6 +137,9 @@ public class RunTests
         front.Explode(rear.ObstacleCollider);
         Assert.True(Game.RunUntil(() => rear.IsDestroyed, 5), "a car that meets a wreck crashes");
         Assert.True(Game.RunUntil(() => !front.gameObject.activeSelf && oc.OnSceneObstacles[2].Count == 0, 10));
+        Assert.Equal(1, removed);
+        front.gameObject.SetActive(true);
+        Assert.Equal(1, created);
     }
 
     [Fact]

@@ -240,7 +240,7 @@ namespace Altevel
             // Удаляем существующие элементы
             for (; this.Chunks.Count > 0; )
             {
-                Destroy(this.Chunks[0]);
+                Destroy(this.Chunks[0].gameObject);
                 this.Chunks.RemoveAt(0);
             }
 

@@ -38,7 +38,7 @@ namespace Altevel
 
         protected override void OnEnable()
         {
-            base.OnEnable();
+            // The base is not called, so Created is raised once, below, after the reset.
             // The Blend parameter picks the visual variant from ID.
             ObstacleAC.SetFloat("Blend", ID);
             ObstacleAC.SetBool("IsCrashed", false);
@@ -54,7 +54,6 @@ namespace Altevel
         }
         protected override void OnDisable()
         {
-            OnRemoved();
             base.OnDisable();
         }
         protected override void OnTriggerEnter2D(Collider2D collision)
