@@ -114,7 +114,7 @@ public class ExitKeyQuit : MonoBehaviour
     {
         // A second back press while the confirmation window is open closes the top popup rather
         // than quitting.
-        if (this.ConfirmWindow.gameObject.activeSelf)
+        if (this.ConfirmWindow.activeSelf)
         {
             this.WindowHide();
         }

@@ -160,7 +160,7 @@ namespace Altevel
 
             // Disabling the obstacle (returning it to the pool) raises Removed, which drops it
             // from its line list.
-            obstacleComponent.Removed += new Data.TypedEventHandler<ObstacleComponent>(Instance_Removed);
+            obstacleComponent.Removed += Instance_Removed;
         }
 
         private void Instance_Removed(ObstacleComponent sender)

@@ -59,7 +59,7 @@ namespace Altevel
                     return;
                 }
                 secondPressPos = new Vector2(t.position.x, t.position.y);
-                currentSwipe = new Vector3(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
+                currentSwipe = new Vector2(secondPressPos.x - firstPressPos.x, secondPressPos.y - firstPressPos.y);
                 CurrentSwipe = VectorToSwipe(currentSwipe);
             }
             else

@@ -46,8 +46,8 @@ namespace Singleton
                 var singletonPrefabAttribute = Attribute.GetCustomAttribute(type, typeof(SingletonPrefabAttribute)) as SingletonPrefabAttribute;
                 if (singletonPrefabAttribute != null)
                 {
-                    var prefabName = (singletonPrefabAttribute as SingletonPrefabAttribute).Name;
-                    var dontDestoyable = (singletonPrefabAttribute as SingletonPrefabAttribute).IsDontDestroyable;
+                    var prefabName = singletonPrefabAttribute.Name;
+                    var dontDestoyable = singletonPrefabAttribute.IsDontDestroyable;
                     if (string.IsNullOrEmpty(prefabName))
                     {
                         Logger.LogErrorFormat("Prefab name is empty for Singleton type of '{0}'.", type);
