@@ -82,9 +82,8 @@ public class PlayerComponent : MonoBehaviour
 
     public void OnTriggerEnter2D(Collider2D collision)
     {
-        var go = collision.gameObject;
-        if (go.layer != Globals.ObstaclesLayerID) return;
-        var smoke = EffectManager.Instance.GetSmoke(transform, collision.transform);
+        if (collision.gameObject.layer != Globals.ObstaclesLayerID) return;
+        EffectManager.Instance.GetSmoke(transform, collision.transform);
         Explode();
     }
     #endregion
@@ -137,8 +136,7 @@ public class PlayerComponent : MonoBehaviour
         // an exponential approach; it snaps once under 0.01.
         if (difference > 0.01f)
         {
-            float currentY = PositionY;
-            PositionY = Mathf.Lerp(currentY, targetPosition, MoveSpeed * Time.deltaTime);
+            PositionY = Mathf.Lerp(PositionY, targetPosition, MoveSpeed * Time.deltaTime);
             // Sorting order follows Y, so overlap draws correctly between lanes.
             PlayerRenderer.sortingOrder = Globals.GetSortingOrder(PositionY);
         }
@@ -147,15 +145,13 @@ public class PlayerComponent : MonoBehaviour
             PositionY = targetPosition;
         }
         var swipe = Swipe.Instance.CurrentSwipe;
-        float speed;
         // Lane input is applied after this frame's movement, so a new target starts moving next
         // frame.
         if (swipe == TypeOfSwipe.Up) MoveUp();
         else if (swipe == TypeOfSwipe.Down) MoveDown();
 
         // The early return on IsDestroyed stops distance from accruing after a crash.
-        speed = EnvironmentManager.Instance.Speed * Time.deltaTime;
-        TravelDistance += speed;
+        TravelDistance += EnvironmentManager.Instance.Speed * Time.deltaTime;
     }
     #endregion
 }

@@ -20,8 +20,7 @@ public class RootTransform : Singleton<RootTransform>
         where T : Component
     {
         var components = Instance.GetComponentsInChildren<T>(true);
-        var result = components.Select(x => x.gameObject).ToArray();
-        return result;
+        return components.Select(x => x.gameObject).ToArray();
     }
 
     /// <summary>
@@ -30,8 +29,7 @@ public class RootTransform : Singleton<RootTransform>
     public static T FindComponent<T>()
     {
         var components = Instance.GetComponentsInChildren<T>(true);
-        var result = components.FirstOrDefault();
-        return result;
+        return components.FirstOrDefault();
     }
 
     /// <summary>

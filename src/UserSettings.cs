@@ -25,19 +25,17 @@ public class UserSettings : Singleton<UserSettings>
     {
         get
         {
-            var key = SOUND_KEY;
             // Sound is on when nothing has been saved yet.
-            if (!PlayerPrefs.HasKey(key))
+            if (!PlayerPrefs.HasKey(SOUND_KEY))
                 return true;
-            return PlayerPrefs.GetInt(key) == 1;
+            return PlayerPrefs.GetInt(SOUND_KEY) == 1;
         }
         set
         {
             // Pausing AudioListener is what mutes audio. The stored int only brings the choice
             // back at the next launch, through Awake.
             AudioListener.pause = !value;
-            var intVal = value ? 1 : 0;
-            PlayerPrefs.SetInt(SOUND_KEY, intVal);
+            PlayerPrefs.SetInt(SOUND_KEY, value ? 1 : 0);
         }
     }
     
@@ -51,8 +49,7 @@ public class UserSettings : Singleton<UserSettings>
         }
         set
         {
-            var intVal = value ? 1 : 0;
-            PlayerPrefs.SetInt(VIBRO_KEY, intVal);
+            PlayerPrefs.SetInt(VIBRO_KEY, value ? 1 : 0);
         }
     }
     
@@ -92,16 +89,14 @@ public class UserSettings : Singleton<UserSettings>
     {
         get
         {
-            var key = IS_CONTROL_KEY;
             // Controls are visible when nothing has been saved yet.
-            if (!PlayerPrefs.HasKey(key))
+            if (!PlayerPrefs.HasKey(IS_CONTROL_KEY))
                 return true;
             return PlayerPrefs.GetInt(IS_CONTROL_KEY) == 1;
         }
         set
         {
-            var intVal = value ? 1 : 0;
-            PlayerPrefs.SetInt(IS_CONTROL_KEY, intVal);
+            PlayerPrefs.SetInt(IS_CONTROL_KEY, value ? 1 : 0);
         }
     }
 

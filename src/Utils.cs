@@ -14,8 +14,7 @@ public static class Utils
     /// </summary>
     public static Pair<TKey, TValue>[] ToView<TKey, TValue>(IDictionary<TKey, TValue> dictionary)
     {
-        var result = dictionary.Select(kv => new Pair<TKey, TValue>() {Key = kv.Key, Value = kv.Value}).ToArray();
-        return result;
+        return dictionary.Select(kv => new Pair<TKey, TValue>() {Key = kv.Key, Value = kv.Value}).ToArray();
     }
 
     /// <summary>

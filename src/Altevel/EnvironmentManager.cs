@@ -238,7 +238,7 @@ namespace Altevel
             ObjectPool.CreatePool(this.Original, this.AllocatedChunksCount);
 
             // Удаляем существующие элементы
-            for (; this.Chunks.Count > 0; )
+            while (this.Chunks.Count > 0)
             {
                 Destroy(this.Chunks[0].gameObject);
                 this.Chunks.RemoveAt(0);

@@ -32,8 +32,7 @@ namespace Altevel
         protected virtual void Start()
         {
             // Subscribes in Start, so the PlayManager's Player must already be set by then.
-            PlayerComponent pl = Singleton.Singleton<PlayManager>.Instance.Player;
-            pl.Destroyed += this.Player_Destroyed;            
+            Singleton.Singleton<PlayManager>.Instance.Player.Destroyed += this.Player_Destroyed;
         }
 
         #endregion

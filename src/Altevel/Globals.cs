@@ -109,8 +109,7 @@ namespace Altevel
 		{
 			// Sorting order falls linearly with y, so lower objects render in front. For example,
 			// y=0 gives 15000, y=-10 gives 30000 and y=10 gives 0.
-			int order = 30000 - (int)(1500f * (y + 10f));
-			return order;
+			return 30000 - (int)(1500f * (y + 10f));
 		}
 
 		/// <summary>

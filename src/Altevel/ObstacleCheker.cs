@@ -30,10 +30,7 @@ namespace Altevel
 
         private void CheckObstacleCollision(Collider2D collision)
         {
-            var go = collision.gameObject;
-            var layer = go.layer;
-
-            if (layer != Globals.ObstaclesLayerID) return;
+            if (collision.gameObject.layer != Globals.ObstaclesLayerID) return;
 
             var edo = collision.GetComponent<EnvironmentDynamicObject>();
 
@@ -42,8 +39,7 @@ namespace Altevel
                 // Wrecks are ignored here, so the parent does not slow behind a crashed car.
                 if (edo.IsDestroyed || parentObject.IsDestroyed) return;
                 // Only ever matches the slower speed; it never speeds the parent up.
-                var speed = Mathf.Min(parentObject.Speed, edo.Speed);
-                parentObject.Speed = speed;
+                parentObject.Speed = Mathf.Min(parentObject.Speed, edo.Speed);
             }
             else
             {

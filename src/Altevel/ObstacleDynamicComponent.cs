@@ -58,8 +58,7 @@ namespace Altevel
         }
         protected override void OnTriggerEnter2D(Collider2D collision)
         {
-            var go = collision.gameObject;
-            var layer = go.layer;
+            var layer = collision.gameObject.layer;
 
             if (layer == Globals.RocketLayerID)
             {
@@ -99,8 +98,7 @@ namespace Altevel
                 }
                 else
                 {
-                    var speed = Mathf.Min(Speed, obstacle.Speed);
-                    Speed = speed;
+                    Speed = Mathf.Min(Speed, obstacle.Speed);
                 }
             }
             else
@@ -122,7 +120,7 @@ namespace Altevel
 
             Speed = 0;
             Invoke("EnableDestoyedGraphics", AnimationDelay);
-            GameObject smoke = EffectManager.Instance.GetSmoke(transform, collision.transform);
+            EffectManager.Instance.GetSmoke(transform, collision.transform);
         }
 
         private void DestroyObstacleImmediate()

@@ -61,8 +61,7 @@ namespace Altevel
         private ObstacleComponent GetRandomObstacle()
         {
             int id = Random.Range(0, MaxID + 1);
-            var result = OriginalObstacles[id];
-            return result;
+            return OriginalObstacles[id];
         }
         IEnumerator ObstacleCreationCoroutime()
         {
@@ -136,8 +135,7 @@ namespace Altevel
         }
         public void CreateObstacle(int line, float positionX, int id)
         {
-            var obstacle = OriginalObstacles[id];
-            CreateObstacle(line, positionX, obstacle);
+            CreateObstacle(line, positionX, OriginalObstacles[id]);
         }
         public void CreateObstacle(int line, float positionX, ObstacleComponent obstacle)
         {

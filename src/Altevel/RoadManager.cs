@@ -25,8 +25,7 @@ namespace Altevel
             // The raw line index is used, so line 0 sits at the bottom. Step is height/LinesCount,
             // so the top line lies one step below max. With zone 0..5 and 6 lines, step is 0.833
             // and line 5 is at 4.17.
-            float result = line * step + min;
-            return result;
+            return line * step + min;
         }
 
         protected virtual void OnDrawGizmosSelected()

@@ -25,8 +25,7 @@ namespace Altevel
         /// </summary>
         public override void UpdateFromUiValue()
         {
-            var value = UiInputField.text;
-            SetValue(value);
+            SetValue(UiInputField.text);
         }
 
         public override void UpdateUiFromValue()

@@ -21,8 +21,7 @@ namespace Altevel
 
         public override void UpdateFromUiValue()
         {
-            var value = UiText.text;
-            SetValue(value);
+            SetValue(UiText.text);
         }
 
         public override void UpdateUiFromValue()

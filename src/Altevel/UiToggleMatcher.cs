@@ -35,8 +35,7 @@ namespace Altevel
 
         public override void UpdateUiFromValue()
         {
-            var value = GetValue<bool>();
-            UpdateUiFromValue(value);
+            UpdateUiFromValue(GetValue<bool>());
         }
         
         public override void UpdateUiFromValue<T>(T value)

@@ -53,11 +53,10 @@ namespace Assets.Altevel.Scripts.Bonuses
             while (true)
             {
                 yield return new WaitForSeconds(1.0f);
-                float r = Random.value;
 
                 // Random.value lies in [0, 1], so a Probability of 0 never spawns and 1 spawns
                 // every second.
-                if (r < this.Probability)
+                if (Random.value < this.Probability)
                 {
                     this.Spawn();
                 }
