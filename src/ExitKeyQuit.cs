@@ -65,7 +65,7 @@ public class ExitKeyQuit : MonoBehaviour
         // IsNeedConfirm is set.
         if (this.ShowedPopups.Count > 0)
         {
-            this.HideLastPopedWindow();
+            this.HideLastPoppedWindow();
         }
         else
         {
@@ -76,7 +76,7 @@ public class ExitKeyQuit : MonoBehaviour
     /// <summary>
     /// Скрыть последнее показанное окно
     /// </summary>
-    private void HideLastPopedWindow()
+    private void HideLastPoppedWindow()
     {
         GameObject obj = this.ShowedPopups.Pop();
         obj.SetActive(false);

@@ -187,7 +187,7 @@ namespace Altevel
             }
 
             // Обновить окружение
-            this.UpdateChuncksOrder();
+            this.UpdateChunksOrder();
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace Altevel
         /// <summary>
         /// Обновить порядок чанков
         /// </summary>
-        private void UpdateChuncksOrder()
+        private void UpdateChunksOrder()
         {
             // Recycling only happens for rightward speed, where content scrolls left. Negative or
             // zero speed never reorders chunks.

@@ -96,10 +96,10 @@ namespace Altevel
 		/// <summary>
 		/// Corners of a rectangle of the given size centered at the position.
 		/// </summary>
-		public static Vector2[] GetCorners (Vector2 postion, Vector2 size)
+		public static Vector2[] GetCorners (Vector2 position, Vector2 size)
 		{
 			Vector2 half = size.Mul (0.5f);
-			return Globals.GetCorners (postion, -half.x, half.x, -half.y, half.y);
+			return Globals.GetCorners (position, -half.x, half.x, -half.y, half.y);
 		}
 
 		/// <summary>
@@ -115,21 +115,21 @@ namespace Altevel
 		/// <summary>
 		/// Corners of a rectangle given by offsets from the position.
 		/// </summary>
-		public static Vector2[] GetCorners (Vector2 postion, float dxMin, float dxMax, float dyMin, float dyMax)
+		public static Vector2[] GetCorners (Vector2 position, float dxMin, float dxMax, float dyMin, float dyMax)
 		{
-			Vector2 bottomLeft = postion;
+			Vector2 bottomLeft = position;
 			bottomLeft.x += dxMin;
 			bottomLeft.y += dyMin;
 
-			Vector2 bottomRight = postion;
+			Vector2 bottomRight = position;
 			bottomRight.x += dxMax;
 			bottomRight.y += dyMin;
 
-			Vector2 topRight = postion;
+			Vector2 topRight = position;
 			topRight.x += dxMax;
 			topRight.y += dyMax;
 
-			Vector2 topLeft = postion;
+			Vector2 topLeft = position;
 			topLeft.x += dxMin;
 			topLeft.y += dyMax;
 

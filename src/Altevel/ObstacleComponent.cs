@@ -8,10 +8,10 @@ namespace Altevel
     public class ObstacleComponent : MonoBehaviour
     {
         public int Line;
-        private BoxCollider2D obstacleColider;
+        private BoxCollider2D obstacleCollider;
         public BoxCollider2D ObstacleCollider
         {
-            get { return MonoExt.GetComponent(this, ref obstacleColider); }
+            get { return MonoExt.GetComponent(this, ref obstacleCollider); }
         }
         #region events
         public event TypedEventHandler<ObstacleComponent> Created;

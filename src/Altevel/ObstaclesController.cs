@@ -47,14 +47,14 @@ namespace Altevel
         }
         protected virtual void Start()
         {
-            StartCoroutine(ObstacleCreationCoroutime());
+            StartCoroutine(ObstacleCreationCoroutine());
 
             // Templates are moved under a separate object and hidden, so only spawned instances
             // stay parented here.
-            GameObject cashedObject = new GameObject("[Original]" + name);
+            GameObject cachedObject = new GameObject("[Original]" + name);
             foreach (ObstacleComponent item in OriginalObstacles)
             {
-                item.transform.parent = cashedObject.transform;
+                item.transform.parent = cachedObject.transform;
                 item.gameObject.SetActive(false);
             }
         }
@@ -63,7 +63,7 @@ namespace Altevel
             int id = Random.Range(0, MaxID + 1);
             return OriginalObstacles[id];
         }
-        IEnumerator ObstacleCreationCoroutime()
+        IEnumerator ObstacleCreationCoroutine()
         {
             while (true)
             {

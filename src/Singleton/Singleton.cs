@@ -47,7 +47,7 @@ namespace Singleton
                 if (singletonPrefabAttribute != null)
                 {
                     var prefabName = singletonPrefabAttribute.Name;
-                    var dontDestoyable = singletonPrefabAttribute.IsDontDestroyable;
+                    var dontDestroyable = singletonPrefabAttribute.IsDontDestroyable;
                     if (string.IsNullOrEmpty(prefabName))
                     {
                         Logger.LogErrorFormat("Prefab name is empty for Singleton type of '{0}'.", type);
@@ -77,8 +77,8 @@ namespace Singleton
                             // added here. A component already in the prefab keeps its serialized
                             // value. Awake ran before the flag was set, so it is acted on here.
                             var singletonComponent = instance.gameObject.GetComponent<Singleton<T>>();
-                            singletonComponent.IsDontDestroyable = dontDestoyable;
-                            if (dontDestoyable)
+                            singletonComponent.IsDontDestroyable = dontDestroyable;
+                            if (dontDestroyable)
                                 DontDestroyOnLoad(go);
                         }
                     }

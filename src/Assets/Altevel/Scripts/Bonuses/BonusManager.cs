@@ -41,14 +41,14 @@ namespace Assets.Altevel.Scripts.Bonuses
             // Pre-allocates four rockets.
             ObjectPool.CreatePool(this.BonusRocket, 4);
 
-            this.StartCoroutine(this.SpawnCoroutime());
+            this.StartCoroutine(this.SpawnCoroutine());
         }
 
         /// <summary>
         /// Rolls once per second. With Probability 0.01, a rocket appears on average about once
         /// every 100 seconds.
         /// </summary>
-        private IEnumerator SpawnCoroutime()
+        private IEnumerator SpawnCoroutine()
         {
             while (true)
             {
