@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 11: banners, the interstitial on enable and the mixed rotation.
+/// Banners, the interstitial on enable and the mixed rotation.
 /// </summary>
 public class AdTests
 {

@@ -22,7 +22,7 @@ public class MissingProbe : Singleton<MissingProbe>
 }
 
 /// <summary>
-/// Jobs 14 and 15: singletons and the helpers.
+/// Singletons and the helpers.
 /// </summary>
 public class HelperTests
 {

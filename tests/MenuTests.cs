@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 8, 9, 10, 12 and 13: settings, scene flow, the back key, analytics and the widgets.
+/// Settings, scene flow, the back key, analytics and the widgets.
 /// </summary>
 public class MenuTests
 {

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 4 to 7: lanes, rockets, the crash and the pause.
+/// Lanes, rockets, the crash and the pause.
 /// </summary>
 public class PlayerTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 3: the run, the difficulty and the traffic.
+/// The run, the difficulty and the traffic.
 /// </summary>
 public class RunTests
 {
