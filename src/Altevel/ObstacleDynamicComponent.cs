@@ -52,10 +52,6 @@ namespace Altevel
 
             OnCreated();
         }
-        protected override void OnDisable()
-        {
-            base.OnDisable();
-        }
         protected override void OnTriggerEnter2D(Collider2D collision)
         {
             var layer = collision.gameObject.layer;
